@@ -29,9 +29,10 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
         var handler = serviceProvider.GetService(handlerType) ?? throw new InvalidOperationException(
             CB_Application_Messaging.AppMessenger_NoHandlerFound.ToFormatInvariant(handlerType.ToString()));
 
-        // The dynamic call binds Handle at runtime against the concrete handler type; a method
-        // with another name or signature fails at runtime, not at compile time.
-        var result = (AppResult)await ((dynamic)handler).Handle(command, cancellationToken);
+        // The dynamic call binds HandleAsync at runtime against the concrete handler type and, the
+        // message being dynamic too, against its runtime type; a method with another name or
+        // signature fails at runtime, not at compile time.
+        var result = (AppResult)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
 
         return result;
     }
@@ -52,7 +53,7 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
 
         // This overload looks up file query handlers, not the typed query handlers used by the
         // generic overload.
-        var result = (AppFileResult)await ((dynamic)handler).Handle(query, cancellationToken);
+        var result = (AppFileResult)await ((dynamic)handler).HandleAsync((dynamic)query, cancellationToken);
 
         return result;
     }
@@ -73,9 +74,7 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
         var handler = serviceProvider.GetService(handlerType) ?? throw new InvalidOperationException(
             CB_Application_Messaging.AppMessenger_NoHandlerFound.ToFormatInvariant(handlerType.ToString()));
 
-        // Here the handler method is HandleAsync, unlike the Handle used by the non-generic
-        // overloads.
-        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync(command, cancellationToken);
+        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
 
         return result;
     }
@@ -94,7 +93,7 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
         var handler = serviceProvider.GetService(handlerType) ?? throw new InvalidOperationException(
             CB_Application_Messaging.AppMessenger_NoHandlerFound.ToFormatInvariant(handlerType.ToString()));
 
-        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync(command, cancellationToken);
+        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
 
         return result;
     }
