@@ -26,6 +26,7 @@ public static class AssemblyExtensions
             .Where(file => file.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
             .Distinct();
 
+        var loaded = AppDomain.CurrentDomain.GetAssemblies();
         var assemblies = new List<Assembly>();
         foreach (var file in files)
         {
@@ -40,7 +41,7 @@ public static class AssemblyExtensions
             }
 
             assemblies.Add(
-                AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == name.FullName)
+                loaded.FirstOrDefault(a => a.FullName == name.FullName)
                 ?? Assembly.LoadFrom(file));
         }
 
