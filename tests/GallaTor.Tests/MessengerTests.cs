@@ -14,6 +14,19 @@ public sealed class SaveCommandHandler : IAppCommandHandler<SaveCommand>
         Task.FromResult(Result);
 }
 
+public sealed record OpenCommand : IAppCommand;
+
+public sealed record CloseCommand : IAppCommand;
+
+public sealed class DoorCommandHandler : IAppCommandHandler<OpenCommand>, IAppCommandHandler<CloseCommand>
+{
+    public Task<AppResult> HandleAsync(OpenCommand command, CancellationToken cancellationToken = default) =>
+        Task.FromResult(AppResult.Success());
+
+    public Task<AppResult> HandleAsync(CloseCommand command, CancellationToken cancellationToken = default) =>
+        Task.FromResult(AppResult.Failure(new AppError("Door.Closed", "closed")));
+}
+
 public sealed record DoubleCommand(int Number) : IAppCommand<int>;
 
 public sealed class DoubleCommandHandler : IAppCommandHandler<DoubleCommand, int>
@@ -49,6 +62,8 @@ public class MessengerTests
 
         Assert.Same(SaveCommandHandler.Result, await messenger.SendAsync(new SaveCommand("a")));
         Assert.Equal(42, (await messenger.SendAsync(new DoubleCommand(21))).Value);
+        Assert.True((await messenger.SendAsync(new OpenCommand())).IsSuccess);
+        Assert.Equal("Door.Closed", (await messenger.SendAsync(new CloseCommand())).Error?.Code);
     }
 
     [Fact]

@@ -103,13 +103,12 @@ public static class SetupAppMessaging
                 i.IsGenericType && i.GetGenericTypeDefinition() == type)).ToList();
         foreach (var serviceType in types)
         {
-            // Only the first matching closed interface is registered, so a sealed class
-            // implementing the same generic definition twice is reachable through one of them
-            // only.
-            var serviceInterfaceType = serviceType.GetInterfaces()
-                .First(i => i.IsGenericType && i.GetGenericTypeDefinition() == type);
-            // Each handler gets a new instance per resolution, while the messenger is scoped.
-            services.AddTransient(serviceInterfaceType, serviceType);
+            // Every matching closed interface is registered, so a sealed class implementing the
+            // same generic definition for several messages is reachable through each of them.
+            foreach (var serviceInterfaceType in serviceType.GetInterfaces()
+                .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == type))
+                // Each handler gets a new instance per resolution, while the messenger is scoped.
+                services.AddTransient(serviceInterfaceType, serviceType);
             
             logger.LogTrace(
                 "AppMessaging => Found '{Classe}' in assembly '{AssName}' (Namespace : {Namespace})",
