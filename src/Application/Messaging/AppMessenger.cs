@@ -81,19 +81,19 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
 
     /// <inheritdoc />
     public async Task<AppResult<TResponse>> SendAsync<TResponse>(
-        IAppQuery<TResponse> command,
+        IAppQuery<TResponse> query,
         CancellationToken cancellationToken = default)
     {
-        ArgumentNullException.ThrowIfNull(command);
+        ArgumentNullException.ThrowIfNull(query);
 
-        var queryType = command.GetType();
+        var queryType = query.GetType();
 
         var handlerType = typeof(IAppQueryHandler<,>).MakeGenericType(queryType, typeof(TResponse));
 
         var handler = serviceProvider.GetService(handlerType) ?? throw new InvalidOperationException(
             CB_Application_Messaging.AppMessenger_NoHandlerFound.ToFormatInvariant(handlerType.ToString()));
 
-        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
+        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)query, cancellationToken);
 
         return result;
     }
