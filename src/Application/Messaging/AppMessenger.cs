@@ -32,9 +32,7 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
         // The dynamic call binds HandleAsync at runtime against the concrete handler type and, the
         // message being dynamic too, against its runtime type; a method with another name or
         // signature fails at runtime, not at compile time.
-        var result = (AppResult)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
-
-        return result;
+        return (AppResult)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
     }
 
     /// <inheritdoc />
@@ -53,9 +51,7 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
 
         // This overload looks up file query handlers, not the typed query handlers used by the
         // generic overload.
-        var result = (AppFileResult)await ((dynamic)handler).HandleAsync((dynamic)query, cancellationToken);
-
-        return result;
+        return (AppFileResult)await ((dynamic)handler).HandleAsync((dynamic)query, cancellationToken);
     }
 
     /// <inheritdoc />
@@ -74,9 +70,7 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
         var handler = serviceProvider.GetService(handlerType) ?? throw new InvalidOperationException(
             CB_Application_Messaging.AppMessenger_NoHandlerFound.ToFormatInvariant(handlerType.ToString()));
 
-        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
-
-        return result;
+        return (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)command, cancellationToken);
     }
 
     /// <inheritdoc />
@@ -93,8 +87,6 @@ public sealed class AppMessenger(IServiceProvider serviceProvider) : IAppMesseng
         var handler = serviceProvider.GetService(handlerType) ?? throw new InvalidOperationException(
             CB_Application_Messaging.AppMessenger_NoHandlerFound.ToFormatInvariant(handlerType.ToString()));
 
-        var result = (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)query, cancellationToken);
-
-        return result;
+        return (AppResult<TResponse>)await ((dynamic)handler).HandleAsync((dynamic)query, cancellationToken);
     }
 }
