@@ -50,7 +50,6 @@ public static class SetupAppMessaging
         if (!assemblies.Any())
             return services;
 
-        var nbServices = 0;
         // The messenger is registered only when at least one assembly matched, even if no handler
         // is found later.
         services.AddScoped<IAppMessenger, AppMessenger>();
@@ -58,7 +57,6 @@ public static class SetupAppMessaging
         {
             var assName = ass.GetCompactName(true);
             var nbAssServices = 0;
-            var initialNbSvcs = services.Count;
             logger.LogDebug(
                 "AppMessaging => Recherche de classes liées au processus de messaging d'application au niveau de l'assembly '{AssName}'",
                 assName);
@@ -81,7 +79,6 @@ public static class SetupAppMessaging
                 logger.LogInformation(
                     "AppMessaging => {NbAssServices} classes de messaging d'application ont été enregistrées dans l'injection de dépendance.",
                     nbAssServices);
-                nbServices += nbAssServices;
             }
         }
 
