@@ -34,7 +34,7 @@ public static class SetupAppMessaging
         // With no filters given, the single pattern "*.*" is used so every assembly in the
         // directory is scanned.
         if (assemblyNameFilters.Length == 0)
-            assemblyNameFilters = [.. assemblyNameFilters, "*.*"];
+            assemblyNameFilters = ["*.*"];
 
         var logger = loggerFactory.CreateLogger("RegisterAppMessaging");
         logger.LogInformation(

@@ -26,7 +26,7 @@ public static class SetupMediatR
         if (assemblyNameFilters.Length == 0)
         {
             // "*.*" becomes the only filter, so the search matches all assemblies.
-            assemblyNameFilters = [.. assemblyNameFilters, "*.*"];
+            assemblyNameFilters = ["*.*"];
         }
 
         ILogger logger = loggerFactory.CreateLogger("RegisterMediatR");
