@@ -17,7 +17,7 @@ public static class SetupAppMessaging
     /// <br/>- IAppCommandHandler{TCommand}
     /// <br/>- IAppCommandHandler{TCommand, TResult}
     /// <br/>- IAppQueryHandler{TIn, TOut}
-    /// <br/>- IAppFileQueryHandler{TOut}
+    /// <br/>- IAppFileQueryHandler{TQuery}
     /// </summary>
     /// <param name="services">La collection de services</param>
     /// <param name="loggerFactory">LoggerFactory</param>
